@@ -229,6 +229,8 @@ public class ShipSelectUI : MonoBehaviour
             voQueue[0] == "Meteor")
         {
             // only highlight and change the team color if it's a ship that's playing the VO.
+            while (!players[shipSoundCount].joined)
+                shipSoundCount++;
             players[shipSoundCount].HighlightSelectedShip();
             shipSoundCount++;
         }
