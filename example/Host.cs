@@ -37,6 +37,8 @@ public static class Host
     public static void Start()
     {
         Engine.Reset();
+        // Time passes only with wait, so with a fixed seed the same input plays the same match.
+        UnityEngine.Random.InitState(1);
         LayerMask.names[Ships] = "Ships";
         LayerMask.names[Bullets] = "Bullets";
         LayerMask.names[Ground] = "Ground";
@@ -44,8 +46,8 @@ public static class Host
             Resources.Add("Prefabs/Ship" + kind, ShipPrefab(kind));
         Resources.Add("Prefabs/Bullet", Projectile<Bullet>("Bullet"));
         GameObject missile = Projectile<Missile>("Missile");
-        missile.GetComponent<Missile>().missileSpeed = 10;
-        missile.GetComponent<Rigidbody>().drag = 0.5f;
+        missile.GetComponent<Missile>().missileSpeed = 40;
+        missile.GetComponent<Rigidbody>().drag = 2;
         Resources.Add("Prefabs/Missile", missile);
         Resources.Add("Prefabs/Sparks", Effect("Sparks", 0.5f));
         Resources.Add("Prefabs/Explosion", Effect("Explosion", 1));
@@ -151,7 +153,7 @@ public static class Host
             root.AddComponent<Animation>();
             tagine.gunspin = mount = Make("GunSpin", root.transform);
             tagine.gunSpinSpeed = 360;
-            tagine.spinGunDelay = 0.1f;
+            tagine.spinGunDelay = 0.12f;
             tagine.spinGunShots = 3;
             tagine.gunSpinCooldown = 1;
         }
@@ -171,6 +173,8 @@ public static class Host
         };
         if (gun is LaserLauncher)
             gunObject.AddComponent<LineRenderer>();
+        if (gun is MissileLauncher)
+            gun.shotSpeed = 5;
         ship.guns = new List<Gun> { gun };
         return root;
     }
