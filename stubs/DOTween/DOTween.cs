@@ -13,7 +13,7 @@ namespace DG.Tweening.Core
     public delegate T DOGetter<out T>();
     public delegate void DOSetter<in T>(T pNewValue);
 
-    public class TweenerCore<T1, T2, TPlugOptions> : Tweener
+    public class TweenerCore<T1, T2, TPlugOptions> : Tween
     {
     }
 }
@@ -57,10 +57,6 @@ namespace DG.Tweening
                     return 1 - (1 - t) * (1 - t);
             }
         }
-    }
-
-    public class Tweener : Tween
-    {
     }
 
     public static class DOTween
