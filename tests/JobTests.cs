@@ -108,6 +108,8 @@ public class JobTests
 
     static int Shots => Play.Find("Game/Bullets").transform.Cast<Transform>().Count();
 
+    static int Sparks => Play.Find("Game/Explosions").transform.Cast<Transform>().Count(t => t.gameObject.name == "Sparks(Clone)");
+
     [Theory]
     [InlineData(Style.Teapot, "1 RB")]
     [InlineData(Style.Block, "1 A")]
@@ -133,7 +135,7 @@ public class JobTests
         Assert.Equal(1000, blue.fuel);
         red.transform.forward = -Vector3.up;
         Play.Run("press 1 LB", "wait 0.02", "release 1 LB", "wait 0.3");
-        Assert.Contains(Play.Find("Game/Explosions").transform.Cast<Transform>(), t => t.gameObject.name == "Sparks(Clone)");
+        Assert.Equal(1, Sparks);
         Assert.Equal(2, Shots);
         Play.Run("wait 2");
         Assert.Equal(0, Shots);
@@ -164,7 +166,7 @@ public class JobTests
         Assert.False(beam.enabled);
         Game.inst.shipA.transform.forward = -Vector3.up;
         Play.Run("press 1 RB", "wait 0.1", "release 1 RB");
-        Assert.Equal(5, Play.Find("Game/Explosions").transform.Cast<Transform>().Count(t => t.gameObject.name == "Sparks(Clone)"));
+        Assert.Equal(5, Sparks);
     }
 
     [Fact]
@@ -217,7 +219,6 @@ public class JobTests
     [Fact]
     public void HudShowsTeamSlidesInAndFillsWithFuelButHidesAnEmptySlot()
     {
-        Host.Start();
         App.teamA = Teams.teams[3];
         Play.Match(Style.Teapot, Style.Teapot);
         Game.inst.shipA.TakeDamage(250);
