@@ -22,7 +22,7 @@ public class PlayerReadyUI : MonoBehaviour
     void Update()
     {
         // Number keys 1 to 4 stand in for each controller's A button.
-        if ((!player1Ready && ControllerInput.GetButton(1, ControllerInput.Buttons.A)) || Input.GetKey(KeyCode.Alpha1))
+        if (ControllerInput.GetButton(1, ControllerInput.Buttons.A) || Input.GetKey(KeyCode.Alpha1))
         {
             player1Ready = true;
             UpdateUI(1, true);
@@ -34,7 +34,7 @@ public class PlayerReadyUI : MonoBehaviour
             UpdateUI(1, false);
         }
 
-        if ((!player2Ready && ControllerInput.GetButton(2, ControllerInput.Buttons.A)) || Input.GetKey(KeyCode.Alpha2))
+        if (ControllerInput.GetButton(2, ControllerInput.Buttons.A) || Input.GetKey(KeyCode.Alpha2))
         {
             player2Ready = true;
             UpdateUI(2, true);
@@ -46,7 +46,7 @@ public class PlayerReadyUI : MonoBehaviour
             UpdateUI(2, false);
         }
 
-        if ((!player3Ready && ControllerInput.GetButton(3, ControllerInput.Buttons.A)) || Input.GetKey(KeyCode.Alpha3))
+        if (ControllerInput.GetButton(3, ControllerInput.Buttons.A) || Input.GetKey(KeyCode.Alpha3))
         {
             player3Ready = true;
             UpdateUI(3, true);
@@ -58,7 +58,7 @@ public class PlayerReadyUI : MonoBehaviour
             UpdateUI(3, false);
         }
 
-        if ((!player4Ready && ControllerInput.GetButton(4, ControllerInput.Buttons.A)) || Input.GetKey(KeyCode.Alpha4))
+        if (ControllerInput.GetButton(4, ControllerInput.Buttons.A) || Input.GetKey(KeyCode.Alpha4))
         {
             player4Ready = true;
             UpdateUI(4, true);

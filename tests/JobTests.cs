@@ -34,7 +34,9 @@ public class JobTests
         Assert.True(Play.Find("PlayerReady/Player2/Selected").activeSelf);
         Assert.False(Play.Find("PlayerReady/Player3/Selected").activeSelf);
         Assert.Equal("TitleScreen", Scene);
-        Play.Run("press 3 A", "press 4 A", "wait 0.1");
+        Play.Run("press 3 A", "wait 0.04");
+        Assert.True(Play.Find("PlayerReady/Player3/Selected").activeSelf);
+        Play.Run("press 4 A", "wait 0.1");
         Assert.Equal("ShipSelect", Scene);
     }
 
