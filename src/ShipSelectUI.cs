@@ -77,6 +77,9 @@ public class ShipSelectUI : MonoBehaviour
 
     void ToggleSpinning(int playerNum)
     {
+        if (starting)
+            return;
+
         if (!players[playerNum].joined)
         {
             players[playerNum].AddPlayer();

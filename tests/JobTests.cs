@@ -46,7 +46,7 @@ public class JobTests
         Play.Scene("ShipSelect");
         GameObject[] highlights = Enumerable.Range(1, 4).Select(i => Play.Find("ShipSelect/Player" + i + "/Highlight")).ToArray();
         Play.Run("press Alpha1", "press Alpha3", "press Alpha2", "wait 0.1", "release Alpha2", "wait 0.1", "press Alpha2", "wait 0.1");
-        Play.Run("press Return", "wait 0.1", "release Return", "wait 6.5");
+        Play.Run("press Return", "wait 0.1", "release Return", "release Alpha2", "release Alpha3", "wait 0.1", "press Alpha2", "press Alpha3", "wait 6.4");
         Assert.Equal("ShipSelect", Scene);
         Assert.InRange(App.styleA, Style.Teapot, Style.Meteor);
         Assert.InRange(App.styleC, Style.Teapot, Style.Meteor);
