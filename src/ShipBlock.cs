@@ -15,7 +15,7 @@ public class ShipBlock : Ship
     {
         base.Update();
 
-        if (ControllerInput.GetButton(controllerID, ControllerInput.Buttons.A))
+        if (controlsActive && ControllerInput.GetButton(controllerID, ControllerInput.Buttons.A))
         {
             Fire();
         }
@@ -24,6 +24,9 @@ public class ShipBlock : Ship
     protected override void FixedUpdate()
     {
         base.FixedUpdate();
+
+        if (!controlsActive)
+            return;
 
         // Lift follows the tilted up axis. A full trigger press adds a force of 20.
         body.AddForce(transform.up * 20f * ControllerInput.GetAxis(controllerID, ControllerInput.Axis.LeftTrigger));

@@ -15,7 +15,7 @@ public class ShipCyberduck : Ship
 
     protected override void Update()
     {
-        if (Input.GetKey(KeyCode.Space))
+        if (controlsActive && Input.GetKey(KeyCode.Space))
         {
             Fire();
         }

@@ -74,19 +74,21 @@ public class JobTests
     public void MatchStartsJoinedShipsColouredOnTheirPadsAndUnlocksControlsAfterTheCountdown()
     {
         Host.Start();
-        (App.styleA, App.styleB, App.styleC, App.styleD) = (Style.Teapot, Style.None, Style.Worm, Style.None);
+        (App.styleA, App.styleB, App.styleC, App.styleD) = (Style.Block, Style.None, Style.Worm, Style.Cyberduck);
         Play.Run("wait 0.1");
         SceneManager.LoadScene("Game");
         Play.Run("wait 0.1");
         Game game = Game.inst;
-        Assert.Equal(new[] { game.shipA, game.shipC }, game.ships);
+        Assert.Equal(new[] { game.shipA, game.shipC, game.shipD }, game.ships);
         Assert.Null(game.shipB);
-        Assert.Equal((Ship.Player.Red, 1, Style.Teapot), (game.shipA.player, game.shipA.controllerID, game.shipA.style));
+        Assert.Equal((Ship.Player.Red, 1, Style.Block), (game.shipA.player, game.shipA.controllerID, game.shipA.style));
         Assert.Equal((Ship.Player.Green, 3, Style.Worm), (game.shipC.player, game.shipC.controllerID, game.shipC.style));
         Assert.Equal("Green", game.shipC.gameObject.GetComponentsInChildren<MeshRenderer>()[0].material.name);
         Assert.Contains("Battle-Theme", Play.Playing());
-        Play.Run("wait 3");
+        Vector3 block = game.shipA.transform.position;
+        Play.Run("press 1 A", "axis 1 LeftTrigger 1", "press Space", "wait 3");
         Assert.False(game.shipA.controlsActive);
+        Assert.Equal((block, 0, 1000f), (game.shipA.transform.position, Shots, game.shipC.fuel));
         Play.Run("wait 0.2");
         Assert.True(game.shipA.controlsActive && game.shipC.controlsActive);
     }
