@@ -61,7 +61,7 @@ public class ComponentTests
     }
 
     [Fact]
-    public void PlatformDisableHidesTheObjectOnStandalone()
+    public void PlatformDisableHidesTheObjectOnlyOnAFlaggedPlatform()
     {
         var kept = new GameObject("Kept").AddComponent<PlatformDisable>();
         var hidden = new GameObject("Hidden").AddComponent<PlatformDisable>();
@@ -70,6 +70,13 @@ public class ComponentTests
         Engine.Frame();
         Assert.True(kept.gameObject.activeSelf);
         Assert.False(hidden.gameObject.activeSelf);
+        RuntimePlatform desktop = Application.platform;
+        Application.platform = RuntimePlatform.Android;
+        var onAndroid = new GameObject("OnAndroid").AddComponent<PlatformDisable>();
+        onAndroid.disableOnStandalone = true;
+        Engine.Frame();
+        Application.platform = desktop;
+        Assert.True(onAndroid.gameObject.activeSelf);
     }
 
     [Fact]

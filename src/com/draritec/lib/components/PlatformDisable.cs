@@ -17,7 +17,12 @@ namespace com.draritec.lib.components
 		/// </summary>
 		void Start()
 		{
-			if (disableOnStandalone) {
+			RuntimePlatform platform = Application.platform;
+			if ((disableOnAndroid && platform == RuntimePlatform.Android)
+				|| (disableOnIOS && platform == RuntimePlatform.IPhonePlayer)
+				|| (disableOnWP8 && platform == RuntimePlatform.WP8Player)
+				|| (disableOnWebPlayer && (platform == RuntimePlatform.WindowsWebPlayer || platform == RuntimePlatform.OSXWebPlayer))
+				|| (disableOnStandalone && (platform == RuntimePlatform.WindowsPlayer || platform == RuntimePlatform.OSXPlayer || platform == RuntimePlatform.LinuxPlayer))) {
 				disabled = true;
 			}
 
