@@ -220,4 +220,9 @@ public class Game : MonoBehaviour
         App.winner.controlsActive = false;
     }
 
+    void OnDestroy()
+    {
+        Delays.Forget(EndSequence);
+    }
+
 }
