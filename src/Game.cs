@@ -15,7 +15,7 @@ public class Game : MonoBehaviour
     public Ship shipA, shipB, shipC, shipD;
 
     [System.NonSerialized]
-    public System.Collections.Generic.List<Ship> ships;
+    public List<Ship> ships;
 
     [System.NonSerialized]
     public GameObject explosions;
@@ -34,7 +34,7 @@ public class Game : MonoBehaviour
 
         // Holds only living ships. ShipDied removes entries, and the winner check reads what is
         // left.
-        ships = new System.Collections.Generic.List<Ship>();
+        ships = new List<Ship>();
         bullets = gameObject.FindChild("Bullets");
         explosions = gameObject.FindChild("Explosions");
 
