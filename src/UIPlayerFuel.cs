@@ -19,8 +19,8 @@ public class UIPlayerFuel: MonoBehaviour {
 		teamName = this.gameObject.FindChild("TeamName").GetComponent<Text>();
 
 		// Starts off screen so ShowUI can slide it in.
-		recttransform = base.transform as RectTransform;
-		Vector3 anchoredPosition = recttransform.anchoredPosition;
+		recttransform = transform as RectTransform;
+		Vector2 anchoredPosition = recttransform.anchoredPosition;
 		anchoredPosition.x = offScreenPos;
 		recttransform.anchoredPosition = anchoredPosition;
 
