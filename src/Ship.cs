@@ -56,7 +56,7 @@ public class Ship : MonoBehaviour
     /// <summary>
     /// True once fuel drops to bonusFuelLimit or below, which is 250 of 1000 by default.
     /// </summary>
-    public bool bonusMode { get { return fuel <= bonusFuelLimit ? true : false; } }
+    public bool bonusMode { get { return fuel <= bonusFuelLimit; } }
 
     public List<Gun> guns;
 
