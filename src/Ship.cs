@@ -126,10 +126,10 @@ public class Ship : MonoBehaviour
         direction = direction.normalized;
 
         // Rotate
-        Vector3 up = body.transform.forward;
+        Vector3 heading = body.transform.forward;
         // Flattens the heading so turning uses only the horizontal plane.
-        up.y = 0;
-        Quaternion q = Quaternion.FromToRotation(up, direction);
+        heading.y = 0;
+        Quaternion q = Quaternion.FromToRotation(heading, direction);
         Vector3 axis;
         float angle;
         // ToAngleAxis gives an unsigned angle in degrees. The sign of the dot product with the

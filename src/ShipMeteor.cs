@@ -34,8 +34,8 @@ public class ShipMeteor : Ship
         float z = ControllerInput.GetAxis(controllerID, ControllerInput.Axis.RightStickY);
         // Axes map directly to world force: the left stick moves it across the ground and the
         // right stick Y moves it up or down.
-        Vector3 v = new Vector3(x, z, y) * thrustForce;
-        body.AddForce(v);
+        Vector3 force = new Vector3(x, z, y) * thrustForce;
+        body.AddForce(force);
     }
 
     public override void SetPlayer(Player player)

@@ -31,8 +31,8 @@ public class ShipTagine: Ship {
 		float moveZ = ControllerInput.GetAxis( controllerID, ControllerInput.Axis.RightStickY );
 
 		// Right stick Y drives world Y, left stick Y drives world Z.
-		Vector3 up = new Vector3( moveX, moveZ, moveY ) * thrustForce;
-		body.AddForce( up, ForceMode.Force );
+		Vector3 force = new Vector3( moveX, moveZ, moveY ) * thrustForce;
+		body.AddForce( force, ForceMode.Force );
 	}
 
 	protected override void Fire() {
