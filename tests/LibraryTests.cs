@@ -5,7 +5,7 @@ using com.draritec.lib;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules of the game's own library that the jobs rest on, called as the game calls them.</summary>
+/// <summary>The rules of the game's own library that gameplay rests on, called as the game calls them.</summary>
 public class LibraryTests
 {
     public LibraryTests()

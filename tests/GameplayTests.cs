@@ -7,8 +7,8 @@ using UnityEngine.UI;
 using Xunit;
 using Style = Ship.Style;
 
-/// <summary>One test a job of the game, through the host's scenes, prefabs, frames and input.</summary>
-public class JobTests
+/// <summary>One test for each thing the game does, through the host's scenes, prefabs, frames and input.</summary>
+public class GameplayTests
 {
     static string Scene => SceneManager.GetActiveScene().name;
 
