@@ -151,13 +151,13 @@ public class Game : MonoBehaviour
     /// </summary>
     public void CreateMissile(MissileLauncher fromGun, bool isHoming)
     {
-        Missile bullet = PrefabPool.Create("Prefabs/Missile", bullets).GetComponent<Missile>();
-        bullet.transform.position = fromGun.transform.position + fromGun.transform.forward * fromGun.shotSpeed * Time.deltaTime;
-        bullet.body.velocity = fromGun.transform.forward * fromGun.shotSpeed + fromGun.ship.body.velocity;
-        bullet.activeAt = Time.time + 0.1f;
-        bullet.damage = fromGun.damage;
-        bullet.transform.forward = fromGun.transform.forward;
-        bullet.SetExpiry(fromGun.shotLife);
+        Missile missile = PrefabPool.Create("Prefabs/Missile", bullets).GetComponent<Missile>();
+        missile.transform.position = fromGun.transform.position + fromGun.transform.forward * fromGun.shotSpeed * Time.deltaTime;
+        missile.body.velocity = fromGun.transform.forward * fromGun.shotSpeed + fromGun.ship.body.velocity;
+        missile.activeAt = Time.time + 0.1f;
+        missile.damage = fromGun.damage;
+        missile.transform.forward = fromGun.transform.forward;
+        missile.SetExpiry(fromGun.shotLife);
 
         if (!isHoming)
         {
@@ -184,7 +184,7 @@ public class Game : MonoBehaviour
         if (nearestShip == null)
             return;
 
-        bullet.target = nearestShip.homingTarget.transform;
+        missile.target = nearestShip.homingTarget.transform;
     }
 
     /// <summary>
